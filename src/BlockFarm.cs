@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class BlockFarm: MonoBehaviour {
+	private Transform ThisTF;
+	private PoweredBuilding building;
+	public GameObject pickup;
+	private GameObject currentPickup;
+	private float charge;
+	private float blocksPerSecond = 1;
+	// Use this for initialization
+	void Start () {
+		ThisTF = GetComponent<Transform>();
+		building = GetComponent<PoweredBuilding>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Charges only while powered and while no previous pickup is still sitting on the farm, so
+		// at most one pickup exists per farm.
+		if(building.current > 0 && !currentPickup) {
+			charge += Time.deltaTime * blocksPerSecond;
+			if(charge >= 1) {
+				// Spawned as a child just above the farm.
+				currentPickup = Instantiate(pickup, ThisTF.position + Vector3.up * 0.6f, ThisTF.rotation, ThisTF) as GameObject;
+				charge = 0;
+			}
+		}
+	}
+}
