@@ -3,10 +3,10 @@ using UnityEngine;
 public class CustomMath {
 	/// <summary>
 	/// Floors toward negative infinity, since the % operator keeps the sign of the dividend. For
-	/// example 2.7 gives 2 and -2.3 gives -3, but -2.0 gives -3, not -2.
+	/// example 2.7 gives 2, -2.3 gives -3 and -2.0 gives -2.
 	/// </summary>
 	public static float RoundCustom(float i) {
-		if (i >= 0) {
+		if (i >= 0 || i % 1 == 0) {
 			return i - i % 1;
 		} else {
 			return i - i % 1 - 1;
