@@ -155,9 +155,13 @@ public static class Game {
 		return text.ToString();
 	}
 
+	// Degrees of turn about the vertical, from +z toward +x.
+	public static float Heading(Transform t) {
+		return System.MathF.Atan2(t.forward.x, t.forward.z) * 180 / System.MathF.PI;
+	}
+
 	static void Show(GameObject go, string indent, StringBuilder text) {
-		Vector3 f = go.transform.forward;
-		text.Append($"{indent}{go.name} {go.transform.position} heading {System.MathF.Atan2(f.x, f.z) * 180 / System.MathF.PI:F0}");
+		text.Append($"{indent}{go.name} {go.transform.position} heading {Heading(go.transform):F0}");
 		foreach(Component c in go.transform.GetComponentsInChildren(typeof(Component)).Where(c => c.gameObject == go)) {
 			if(c is MonoBehaviour) {
 				text.Append($" | {c.GetType().Name}");

@@ -38,10 +38,6 @@ public class JobTests {
 		return Put(2, 2.5f, 0.5f);
 	}
 
-	static float Heading(Transform t) {
-		return System.MathF.Atan2(t.forward.x, t.forward.z) * 180 / System.MathF.PI;
-	}
-
 	static void Near(Vector3 expected, Vector3 actual, float within = 0.01f) {
 		Assert.True(Vector3.Distance(expected, actual) < within, $"expected {expected}, got {actual}");
 	}
@@ -50,7 +46,7 @@ public class JobTests {
 	public void WalkMovesAtFiveUnitsASecondAndTurnsTheModel() {
 		Run("50; Horizontal=1");
 		Near(new Vector3(5.5f, 0.5f, 0.5f), Find("Player").position, 0.05f);
-		Assert.Equal(90, Heading(Find("Poncho")), 0);
+		Assert.Equal(90, Game.Heading(Find("Poncho")), 0);
 		Run("50; Horizontal=1; Vertical=1");
 		Near(new Vector3(9.04f, 0.5f, 4.04f), Find("Player").position, 0.05f);
 	}
@@ -93,9 +89,9 @@ public class JobTests {
 	[Fact]
 	public void CameraTurnsWithTheAltStickButNotInBuildMode() {
 		Run("50; Alt Horizontal=1");
-		Assert.Equal(72, Heading(Find("Camera Rig")), 1);
+		Assert.Equal(72, Game.Heading(Find("Camera Rig")), 1);
 		Run("1; Build Keyboard", "50; Alt Horizontal=1");
-		Assert.Equal(72, Heading(Find("Camera Rig")), 1);
+		Assert.Equal(72, Game.Heading(Find("Camera Rig")), 1);
 	}
 
 	[Fact]
@@ -169,9 +165,9 @@ public class JobTests {
 	[Fact]
 	public void RotateTurnsTheHelperAndLaterBuildings() {
 		Run("1; Rotate");
-		Assert.Equal(90, Heading(Find("Placement Helper")), 1);
+		Assert.Equal(90, Game.Heading(Find("Placement Helper")), 1);
 		Run("1; Build Keyboard; mouse=700,250", "1; Fire1");
-		Assert.Equal(90, Heading(Find("Conductor")), 1);
+		Assert.Equal(90, Game.Heading(Find("Conductor")), 1);
 	}
 
 	[Fact]
