@@ -7,6 +7,7 @@ public class PoweredBuilding : MonoBehaviour {
 	public bool beingPowered;
 	private bool powered;
 	public int current;
+	private int fed;
 	Vector3[] directions;
 	// Use this for initialization
 	void Start () {
@@ -42,10 +43,10 @@ public class PoweredBuilding : MonoBehaviour {
 					PoweredBuilding hitPower = hit.transform.gameObject.GetComponent<PoweredBuilding>();
 					if(hitPower) {
 						hitPower.beingPowered = true;
-						// Only raises a neighbour's current, so the strongest feeder wins whatever
+						// Only raises a neighbour's feed, so the strongest feeder wins whatever
 						// the update order.
-						if(hitPower.current < current - 1) {
-							hitPower.current = current - 1;
+						if(hitPower.fed < current - 1) {
+							hitPower.fed = current - 1;
 						}
 					}
 				}
@@ -54,10 +55,14 @@ public class PoweredBuilding : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Runs after all Update calls, turning this frame's feed into powered for the next frame, then
-	/// clearing it for a new pass.
+	/// Runs after all Update calls, turning this frame's feed into powered and current for the next
+	/// frame, then clearing it for a new pass.
 	/// </summary>
 	void LateUpdate() {
+		if(!source) {
+			current = fed;
+		}
+		fed = 0;
 		if(beingPowered == true) {
 			powered = true;
 			CustomDebug.Draw3DCross(thisTF.position, 3f, Color.cyan);

@@ -4,10 +4,11 @@ public class StripParent : MonoBehaviour {
 	private PoweredBuilding building;
 	// Use this for initialization
 	void Start () {
-		// Removes itself unless some parent has a PoweredBuilding, so Update can always read
-		// building.
+		// Removes itself unless some parent has a PoweredBuilding, and is disabled at once as the
+		// removal waits for the frame's end, so Update can always read building.
 		if(!GetComponentInParent<PoweredBuilding>()) {
 			Destroy(gameObject);
+			enabled = false;
 		} else {
 			building = GetComponentInParent<PoweredBuilding>();
 		}

@@ -176,6 +176,10 @@ public class JobTests {
 		Run("30");
 		Assert.Equal(new[] { 8, 7, 6, 5, 4, 3, 2, 1, 0 }, line.Select(b => b.current));
 		Assert.DoesNotContain(Debug.lines, l => (l.start + l.end) / 2 == line[8].transform.position);
+		// Without its source the line drains.
+		Object.Destroy(line[0].gameObject);
+		Run("30");
+		Assert.All(line.Skip(1), b => Assert.Equal(0, b.current));
 	}
 
 	[Fact]
