@@ -21,7 +21,7 @@ public class BlockFarm: MonoBehaviour {
 			charge += Time.deltaTime * blocksPerSecond;
 			if(charge >= 1) {
 				// Spawned as a child just above the farm.
-				currentPickup = Instantiate(pickup, ThisTF.position + Vector3.up * 0.6f, ThisTF.rotation, ThisTF) as GameObject;
+				currentPickup = Instantiate(pickup, ThisTF.position + Vector3.up * 0.6f, ThisTF.rotation, ThisTF);
 				charge = 0;
 			}
 		}

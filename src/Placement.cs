@@ -51,7 +51,7 @@ public class Placement : MonoBehaviour {
 			// Steps half a block off the hit surface, floors to the grid cell, then centres in it.
 			// A hit at (2.3, 1.0, 4.8) with normal up gives (2.5, 1.5, 4.5).
 			Vector3 buildSpot = CustomMath.RoundCustom(hit.point + hit.normal * 0.5f) + Vector3.one * 0.5f;
-			preview = Instantiate(previews[buildType], buildSpot, placingHelper.rotation) as GameObject;
+			preview = Instantiate(previews[buildType], buildSpot, placingHelper.rotation);
 		}
 		
 		
