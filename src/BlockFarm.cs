@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class BlockFarm: MonoBehaviour {
-	private Transform ThisTF;
+	private Transform thisTF;
 	private PoweredBuilding building;
 	public GameObject pickup;
 	private GameObject currentPickup;
@@ -9,7 +9,7 @@ public class BlockFarm: MonoBehaviour {
 	private float blocksPerSecond = 1;
 	// Use this for initialization
 	void Start () {
-		ThisTF = GetComponent<Transform>();
+		thisTF = GetComponent<Transform>();
 		building = GetComponent<PoweredBuilding>();
 	}
 	
@@ -21,7 +21,7 @@ public class BlockFarm: MonoBehaviour {
 			charge += Time.deltaTime * blocksPerSecond;
 			if(charge >= 1) {
 				// Spawned as a child just above the farm.
-				currentPickup = Instantiate(pickup, ThisTF.position + Vector3.up * 0.6f, ThisTF.rotation, ThisTF);
+				currentPickup = Instantiate(pickup, thisTF.position + Vector3.up * 0.6f, thisTF.rotation, thisTF);
 				charge = 0;
 			}
 		}

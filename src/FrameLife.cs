@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class FrameLife : MonoBehaviour {
-	private bool lifeFrame = true;
+	private bool firstFrame = true;
 	// Use this for initialization
 	void Start () {
 		
@@ -10,8 +10,8 @@ public class FrameLife : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Lives for exactly two Update calls, then destroys itself.
-		if(lifeFrame == true){
-			lifeFrame = false;
+		if(firstFrame == true){
+			firstFrame = false;
 		} else {
 			Destroy(gameObject);
 		}

@@ -70,10 +70,10 @@ public class PlayerCotrol : MonoBehaviour {
 	}
 
 	Vector3 TransferVector(Vector3 input, Transform relative) {
-		Vector3 rel1 = FlatPlaneVector(relative.forward);
-		Debug.DrawLine(thisTF.position, thisTF.position + rel1, Color.black);
-		Vector3 rel2 = FlatPlaneVector(relative.right);
+		Vector3 flatForward = FlatPlaneVector(relative.forward);
+		Debug.DrawLine(thisTF.position, thisTF.position + flatForward, Color.black);
+		Vector3 flatRight = FlatPlaneVector(relative.right);
 
-		return rel2 * input.x + rel1 * input.z;
+		return flatRight * input.x + flatForward * input.z;
 	}
 }
