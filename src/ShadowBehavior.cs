@@ -18,9 +18,7 @@ public class ShadowBehavior : MonoBehaviour
         RaycastHit hit;
         // The box starts half a unit above the model so that a surface at the model's feet is
         // still hit.
-        bool Hit = Physics.BoxCast(modelTF.position + (Vector3.up * 0.5f), new Vector3(0.49f, 0.01f, 0.49f), Vector3.down, out hit);
-        
-        if (!Hit)
+        if (!Physics.BoxCast(modelTF.position + (Vector3.up * 0.5f), new Vector3(0.49f, 0.01f, 0.49f), Vector3.down, out hit))
         {
             sr.enabled = false;
         }
