@@ -1,13 +1,13 @@
-// One test a job of the game, through the example's scene and the lines a user types, then the
-// rules that the jobs rest on.
+// A test for each thing the game does, through the example's scene and the lines a user types,
+// then the rules that those rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
-	public JobTests() {
+public class GameTests {
+	public GameTests() {
 		Game.Build();
 	}
 
